@@ -1,0 +1,23 @@
+using Android.OS;
+using DrasaTia;
+using DrasaTia.Droid;
+using DrasaTia.Interfaces;
+using Xamarin.Forms;
+[assembly: Dependency(typeof(DownloadFolder))]
+namespace DrasaTia.Droid
+{
+    public class DownloadFolder : IDownloadFile
+    {
+        public DownloadFolder()
+        {
+        }
+
+        public string DownloadFileLocatoin()
+        {
+            // Builds the path from external storage with a trailing slash, so callers append only
+            // a file name.
+            string downloadpath = Android.OS.Environment.ExternalStorageDirectory.Path+"/Download/";
+            return downloadpath;
+        }
+    }
+}
