@@ -51,8 +51,8 @@ namespace DrasaTia.Droid
             NLibraryForms.Android.NPlugins.Init();
             // Database.Root must be set before LoadApplication, since App may open the database
             // during construction.
-            Database.Root = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            LoadApplication(new App(null));
+            Database.Root = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+            LoadApplication(new DrasaTia.App(null));
             PancakeViewRenderer.Init();
             // Handles the notification that cold-started the activity; taps while running come
             // through OnNewIntent.

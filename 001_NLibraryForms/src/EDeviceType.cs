@@ -1,0 +1,8 @@
+namespace NLibraryForms
+{
+	public enum EDeviceType
+	{
+		Phone,
+		Tablet
+	}
+}

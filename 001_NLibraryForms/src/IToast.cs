@@ -1,0 +1,7 @@
+namespace NLibraryForms
+{
+	public interface IToast
+	{
+		void ShowToast(string text);
+	}
+}

@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace DrasaTia
+{
+    public interface ISQLite
+    {
+        SQLiteConnection GetConnection();
+    }
+}

@@ -1,0 +1,8 @@
+namespace DrasaTia.Interfaces
+{
+    public interface IAudio
+    {
+        bool PlayMp3File(string fileName);
+        bool PlayWavFile(string fileName);
+    }
+}

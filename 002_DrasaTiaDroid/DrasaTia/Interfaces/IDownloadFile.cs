@@ -1,0 +1,7 @@
+namespace DrasaTia.Interfaces
+{
+    public interface IDownloadFile
+    {
+        string DownloadFileLocatoin();
+    }
+}
