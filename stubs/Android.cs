@@ -52,7 +52,6 @@ namespace Android.OS
 		public bool IsEmpty => Values.Count == 0;
 		public void PutString(string key, string value) => Values[key] = value;
 		public string GetString(string key) => Values.TryGetValue(key, out var value) ? value : null;
-		public ICollection<string> KeySet() => Values.Keys;
 	}
 
 	public static class Environment
@@ -115,12 +114,6 @@ namespace Android.Content
 		public override string ToString() => extras == null || extras.IsEmpty ? "no extras" : string.Join(", ", extras.Values.Select(p => p.Key + "=" + p.Value));
 	}
 
-	public interface IDialogInterface
-	{
-		void Dismiss();
-		void Cancel();
-	}
-
 	public class DialogClickEventArgs : EventArgs
 	{
 		public DialogClickEventArgs(int which) { Which = which; }
@@ -149,7 +142,6 @@ namespace Android.Content.PM
 
 	public class PackageInfo
 	{
-		public string PackageName { get; internal set; }
 		public string VersionName { get; internal set; }
 		public int VersionCode { get; internal set; }
 	}
@@ -164,12 +156,11 @@ namespace Android.Content.PM
 
 		internal string Package => (string)manifest.Attribute("package");
 		internal string Label => (string)manifest.Element("application")?.Attribute(android + "label");
-		internal IEnumerable<string> Permissions => manifest.Elements("uses-permission").Select(p => (string)p.Attribute(android + "name"));
 
 		public PackageInfo GetPackageInfo(string packageName, int flags)
 		{
 			if (packageName != Package) throw new NameNotFoundException(packageName);
-			return new PackageInfo { PackageName = Package, VersionName = (string)manifest.Attribute(android + "versionName"), VersionCode = (int)manifest.Attribute(android + "versionCode") };
+			return new PackageInfo { VersionName = (string)manifest.Attribute(android + "versionName"), VersionCode = (int)manifest.Attribute(android + "versionCode") };
 		}
 
 		public class NameNotFoundException : Exception
@@ -205,12 +196,11 @@ namespace Android.Content.Res
 
 		public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
 
+		/// <summary>Finds the system's own dimensions, the only resources looked up by name here.</summary>
 		public int GetIdentifier(string name, string defType, string defPackage)
 		{
-			if (defPackage == "android")
-				return defType == "dimen" && Array.IndexOf(systemDimens, name) is int i && i >= 0 ? SystemDimenBase + i : 0;
-			var field = Phone.ResourceClass?.GetNestedTypes().FirstOrDefault(t => t.Name.Equals(defType, StringComparison.OrdinalIgnoreCase))?.GetField(name);
-			return field == null ? 0 : (int)field.GetValue(null);
+			int index = defPackage == "android" && defType == "dimen" ? Array.IndexOf(systemDimens, name) : -1;
+			return index < 0 ? 0 : SystemDimenBase + index;
 		}
 
 		public int GetDimensionPixelSize(int id)
@@ -296,7 +286,6 @@ namespace Android.App
 		}
 
 		public void RequestPermissions(string[] permissions, int requestCode) => Phone.Show($"permissions asked ({requestCode}): {string.Join(", ", permissions)}");
-		public void RunOnUiThread(Action action) => action();
 	}
 
 	public enum NotificationImportance { Unspecified = -1000, None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }

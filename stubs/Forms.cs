@@ -32,7 +32,6 @@ namespace Xamarin.Forms
 		static string[] flags = new string[0];
 
 		public static Context Context { get; private set; }
-		public static bool IsInitialized { get; private set; }
 
 		/// <summary>Flags take effect at the next Init.</summary>
 		public static void SetFlags(params string[] flags) => Forms.flags = flags;
@@ -41,12 +40,10 @@ namespace Xamarin.Forms
 		{
 			Context = activity;
 			Device.PlatformServices = new AndroidPlatformServices();
-			Device.SetIdiom(TargetIdiom.Phone);
 			Device.SetFlags(flags);
 			DependencyService.Register<SystemResourcesProvider>();
 			// Registers the renderers: this assembly's defaults first, then the app's, which win.
 			Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
-			IsInitialized = true;
 			Phone.Show("Xamarin.Forms initialised, flags: " + string.Join(", ", flags));
 		}
 

@@ -36,7 +36,7 @@ namespace StandIn
 		internal static Resources Resources = new Resources();
 		static readonly Dictionary<string, object> services = new Dictionary<string, object>();
 
-		public static void Show(string what)
+		internal static void Show(string what)
 		{
 			lock (Shown) Shown.Add(what);
 		}

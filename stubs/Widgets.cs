@@ -117,10 +117,10 @@ namespace Android.Widget
 
 namespace Android.App
 {
-	public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
+	public enum DialogButtonType { Positive = -1, Negative = -2 }
 	public enum ProgressDialogStyle { Spinner = 0, Horizontal = 1 }
 
-	public class Dialog : IDialogInterface
+	public class Dialog
 	{
 		public Dialog(Context context) { Context = context; }
 
@@ -131,7 +131,6 @@ namespace Android.App
 		public void SetCancelable(bool flag) => Cancelable = flag;
 		internal bool Cancelable = true;
 		public event EventHandler CancelEvent;
-		public event EventHandler DismissEvent;
 
 		public void Show()
 		{
@@ -146,7 +145,6 @@ namespace Android.App
 			IsShowing = false;
 			Phone.Dialogs.Remove(this);
 			Phone.Show("dialog dismissed: " + this);
-			DismissEvent?.Invoke(this, EventArgs.Empty);
 		}
 
 		/// <summary>What Back or a touch outside does: cancels where the dialog is cancelable.</summary>
@@ -188,15 +186,13 @@ namespace Android.App
 			readonly AlertDialog dialog;
 			public Builder(Context context) { dialog = new AlertDialog(context); }
 
-			public Builder SetTitle(string title) { dialog.SetTitle(title); return this; }
 			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(DialogButtonType.Positive, text, handler); return this; }
 			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(DialogButtonType.Negative, text, handler); return this; }
-			public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
 
 			public Builder SetMultiChoiceItems(string[] items, bool[] checkedItems, EventHandler<DialogMultiChoiceClickEventArgs> handler)
 			{
 				dialog.Items = items;
-				dialog.CheckedItems = checkedItems == null ? new bool[items.Length] : (bool[])checkedItems.Clone();
+				dialog.CheckedItems = (bool[])checkedItems.Clone();
 				dialog.ListView.ItemClicked = which =>
 				{
 					dialog.CheckedItems[which] = !dialog.CheckedItems[which];
@@ -205,7 +201,6 @@ namespace Android.App
 				return this;
 			}
 
-			public AlertDialog Create() => dialog;
 			public AlertDialog Show() { dialog.Show(); return dialog; }
 		}
 	}
@@ -261,12 +256,7 @@ namespace Android.Media
 			return file == null ? null : new MediaPlayer(file);
 		}
 
-		public bool IsPlaying { get; private set; }
-		public void Start()
-		{
-			IsPlaying = true;
-			Phone.Show("playing " + System.IO.Path.GetFileName(file));
-		}
+		public void Start() => Phone.Show("playing " + System.IO.Path.GetFileName(file));
 	}
 }
 

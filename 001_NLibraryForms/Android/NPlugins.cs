@@ -3,8 +3,8 @@ namespace NLibraryForms.Android
 	public static class NPlugins
 	{
 		/// <summary>
-		/// Called by the app head after Forms.Init: it loads this assembly, whose [assembly: Dependency]
-		/// implementations DependencyService then finds.
+		/// Called by the app head, so that this assembly is part of the app and loaded with it: DependencyService
+		/// finds its [assembly: Dependency] implementations in the app's assemblies.
 		/// </summary>
 		public static void Init()
 		{

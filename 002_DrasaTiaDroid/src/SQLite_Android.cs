@@ -24,7 +24,7 @@ namespace DrasaTia.Droid
             System.Console.WriteLine(path);
 
 
-            if (!File.Exists(path))
+            if (File.Exists(path))
             {
                 System.Console.WriteLine("Path exists");
             }
