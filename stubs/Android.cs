@@ -94,7 +94,6 @@ namespace Android.Content
 	{
 		public const string ActionMain = "android.intent.action.MAIN";
 
-		public Intent() { }
 		public Intent(Context packageContext, Type type) { Component = type; }
 
 		public Type Component { get; set; }
