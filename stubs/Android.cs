@@ -13,7 +13,7 @@ using StandIn;
 
 namespace Android.Runtime
 {
-	public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1 }
+	public enum JniHandleOwnership { DoNotTransfer = 0 }
 
 	public static class ResourceIdManager
 	{
@@ -35,7 +35,7 @@ namespace Android
 
 namespace Android.OS
 {
-	public enum BuildVersionCodes { M = 23, N = 24, O = 26, R = 30 }
+	public enum BuildVersionCodes { M = 23, O = 26, R = 30 }
 
 	public static class Build
 	{
@@ -129,9 +129,9 @@ namespace Android.Content
 namespace Android.Content.PM
 {
 	public enum Permission { Denied = -1, Granted = 0 }
-	public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+	public enum LaunchMode { Multiple = 0, SingleTask = 2 }
 	[Flags] public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400 }
-	public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1 }
+	public enum ScreenOrientation { Portrait = 1 }
 
 	public class ApplicationInfo
 	{
@@ -287,7 +287,7 @@ namespace Android.App
 		public void RequestPermissions(string[] permissions, int requestCode) => Phone.Show($"permissions asked ({requestCode}): {string.Join(", ", permissions)}");
 	}
 
-	public enum NotificationImportance { Unspecified = -1000, None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
+	public enum NotificationImportance { Low = 2, High = 4, Max = 5 }
 
 	public class NotificationChannel
 	{
