@@ -65,10 +65,14 @@ namespace Rg.Plugins.Popup
 	{
 		public static void Init(Context context, Bundle bundle) => Phone.Show("Rg.Plugins.Popup initialised");
 
-		/// <summary>True when a popup is open; otherwise runs the default Back handler.</summary>
+		/// <summary>True when a popup is open, which it then closes; otherwise runs the default Back handler.</summary>
 		public static bool SendBackPressed(Action backPressedHandler = null)
 		{
-			if (PopupNavigation.Instance.PopupStack.Count > 0) return true;
+			if (PopupNavigation.Instance.PopupStack.Count > 0)
+			{
+				PopupNavigation.Instance.PopAsync();
+				return true;
+			}
 			backPressedHandler?.Invoke();
 			return false;
 		}

@@ -247,7 +247,11 @@ namespace Android.Media
 	public class MediaPlayer
 	{
 		readonly string file;
-		MediaPlayer(string file) { this.file = file; }
+		bool released;
+		MediaPlayer(string file) { this.file = file; Unreleased++; }
+
+		/// <summary>Players created and not yet released, each holding a native player on Android.</summary>
+		public static int Unreleased { get; private set; }
 
 		/// <summary>Null where the raw resource has no shipped file, as Android gives.</summary>
 		public static MediaPlayer Create(Context context, int resid)
@@ -257,6 +261,12 @@ namespace Android.Media
 		}
 
 		public void Start() => Phone.Show("playing " + System.IO.Path.GetFileName(file));
+
+		public void Release()
+		{
+			if (!released) Unreleased--;
+			released = true;
+		}
 	}
 }
 

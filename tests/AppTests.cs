@@ -4,6 +4,7 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Graphics.Drawables;
+using Android.Media;
 using Android.OS;
 using Android.Text;
 using DrasaTia;
@@ -110,6 +111,9 @@ namespace Tests
 		{
 			var main = LaunchedApp.Main;
 			PopupNavigation.Instance.PushAsync(new PopupPage { Title = "menu" });
+			PopupNavigation.Instance.PushAsync(new PopupPage { Title = "confirm" });
+			main.OnBackPressed();
+			Assert.Equal("menu", Assert.Single(PopupNavigation.Instance.PopupStack).Title);
 			main.OnBackPressed();
 			Assert.Empty(PopupNavigation.Instance.PopupStack);
 			Assert.False(main.IsFinishing);
@@ -124,7 +128,9 @@ namespace Tests
 		{
 			var audio = DependencyService.Get<IAudio>();
 			Assert.True(audio.PlayMp3File("alarm.mp3"));
+			Assert.True(audio.PlayMp3File("alarm.mp3"));
 			Assert.Equal("playing beep.wav", Phone.Shown.Last());
+			Assert.Equal(1, MediaPlayer.Unreleased);
 			Assert.True(audio.PlayWavFile("alarm.wav"));
 		}
 

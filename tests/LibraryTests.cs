@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -13,6 +14,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
 using Android.OS;
+using Newtonsoft.Json;
 using NLibraryForms;
 using StandIn;
 using Xamarin.Forms;
@@ -152,6 +154,12 @@ namespace Tests
 			NFileSystem.SaveFileUnencrypted(new Settings { Name = "porch" }, "plain.json");
 			Assert.Equal("porch", NFileSystem.LoadFileUnencrypted<Settings>("plain.json").Name);
 			Assert.Contains("porch", NFileSystem.LoadData("plain.json"));
+			var loop = new List<object>();
+			loop.Add(loop);
+			Assert.ThrowsAny<JsonException>(() => NFileSystem.SaveFile(loop, "settings.dat"));
+			Assert.ThrowsAny<JsonException>(() => NFileSystem.SaveFileUnencrypted(loop, "plain.json"));
+			Assert.Equal("hall", NFileSystem.LoadFile<Settings>("settings.dat").Name);
+			Assert.Equal("porch", NFileSystem.LoadFileUnencrypted<Settings>("plain.json").Name);
 
 			Assert.Null(NFileSystem.LoadFile("missing.dat"));
 			Assert.Null(NFileSystem.LoadFile<Settings>("plain.json"));

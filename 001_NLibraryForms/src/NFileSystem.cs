@@ -64,7 +64,7 @@ namespace NLibraryForms
 			}
 			catch (Exception)
 			{
-				return (TObject)LoadFile(filename);
+				return LoadFile(filename) is TObject obj ? obj : default(TObject);
 			}
 		}
 
@@ -98,7 +98,7 @@ namespace NLibraryForms
 			}
 			catch (Exception)
 			{
-				return (TObject)LoadFileUnencrypted(filename);
+				return LoadFileUnencrypted(filename) is TObject obj ? obj : default(TObject);
 			}
 		}
 
@@ -108,14 +108,15 @@ namespace NLibraryForms
         [Obsolete("Deprecated. Please use Plugin.GarroliaLib.Extensions.WriteFileAsync instead")]
         public static void SaveFile(object data, string filename)
 		{
-			string str = string.Empty;
+			string str = null;
 			try
 			{
 				str = NEncrypt.EncryptStringAES(JsonConvert.SerializeObject(data), NEncrypt.EncryptionPrefix);
 			}
 			finally
 			{
-				SaveData(str, filename);
+				if (str != null)
+					SaveData(str, filename);
 			}
 		}
 
@@ -125,14 +126,15 @@ namespace NLibraryForms
         [Obsolete("Deprecated. Please use Plugin.GarroliaLib.Extensions.WriteFileAsync instead")]
         public static void SaveFileUnencrypted(object data, string filename)
 		{
-			string str = string.Empty;
+			string str = null;
 			try
 			{
 				str = JsonConvert.SerializeObject(data);
 			}
 			finally
 			{
-				SaveData(str, filename);
+				if (str != null)
+					SaveData(str, filename);
 			}
 		}
 	}

@@ -26,7 +26,8 @@ namespace DrasaTia.Droid
         {
             try
             {
-                // A new player is created on each call and replaces the stored one.
+                // A new player is created on each call and replaces the stored one, which is released.
+                _mediaPlayer?.Release();
                 _mediaPlayer = MediaPlayer.Create(Android.App.Application.Context, Resource.Raw.beep);
                 _mediaPlayer.Start();
             }

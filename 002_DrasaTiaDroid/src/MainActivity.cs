@@ -63,13 +63,12 @@ namespace DrasaTia.Droid
             base.OnNewIntent(intent);
             FirebasePushNotificationManager.ProcessIntent(this, intent, true);
         }
-        public override async void OnBackPressed()
+        public override void OnBackPressed()
         {
             // SendBackPressed runs the default Back handling when no popup is open and returns
-            // true only if a popup is showing, which is then closed.
+            // true only if a popup is showing, which it closes itself.
             if (Rg.Plugins.Popup.Popup.SendBackPressed(base.OnBackPressed))
             {
-                await PopupNavigation.Instance.PopAsync(true);
             }
         }
         #region Get Permissions
