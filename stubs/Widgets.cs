@@ -247,7 +247,6 @@ namespace Android.Media
 	public class MediaPlayer
 	{
 		readonly string file;
-		bool released;
 		MediaPlayer(string file) { this.file = file; Unreleased++; }
 
 		/// <summary>Players created and not yet released, each holding a native player on Android.</summary>
@@ -262,11 +261,7 @@ namespace Android.Media
 
 		public void Start() => Phone.Show("playing " + System.IO.Path.GetFileName(file));
 
-		public void Release()
-		{
-			if (!released) Unreleased--;
-			released = true;
-		}
+		public void Release() => Unreleased--;
 	}
 }
 
