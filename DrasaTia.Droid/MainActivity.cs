@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Content;
 
 using Plugin.FirebasePushNotification;
-using Rg.Plugins.Popup.Services;
 using FFImageLoading.Forms.Platform;
 using Xamarin.Forms.PancakeView.Droid;
 using System;
@@ -21,8 +20,8 @@ namespace DrasaTia.Droid
          ScreenOrientation = ScreenOrientation.Portrait)]
     public class MainActivity : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
     {
-        const int RequestLocationId = 0;
-        readonly string[] PermissionsGroupLocation =
+        const int RequestStorageId = 0;
+        readonly string[] PermissionsGroupStorage =
                             {
                               Android.Manifest.Permission.ReadExternalStorage,
                                Android.Manifest.Permission.WriteExternalStorage
@@ -65,11 +64,9 @@ namespace DrasaTia.Droid
         }
         public override void OnBackPressed()
         {
-            // SendBackPressed runs the default Back handling when no popup is open and returns
-            // true only if a popup is showing, which it closes itself.
-            if (Rg.Plugins.Popup.Popup.SendBackPressed(base.OnBackPressed))
-            {
-            }
+            // SendBackPressed closes the open popup, or runs the default Back handling when no
+            // popup is open.
+            Rg.Plugins.Popup.Popup.SendBackPressed(base.OnBackPressed);
         }
         #region Get Permissions
 
@@ -77,13 +74,13 @@ namespace DrasaTia.Droid
         private void GetPermissions()
         {
             // Runtime permissions exist only from API 23; older versions grant them at install.
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 // Only read access is checked; if it is missing, both read and write are requested
                 // together.
                 if (CheckSelfPermission(Android.Manifest.Permission.ReadExternalStorage) != Permission.Granted)
                 {
-                    RequestPermissions(PermissionsGroupLocation, RequestLocationId);
+                    RequestPermissions(PermissionsGroupStorage, RequestStorageId);
                 }
                
             }
