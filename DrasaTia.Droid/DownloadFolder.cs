@@ -16,8 +16,7 @@ namespace DrasaTia.Droid
         {
             // Builds the path from external storage with a trailing slash, so callers append only
             // a file name.
-            string downloadpath = Android.OS.Environment.ExternalStorageDirectory.Path+"/Download/";
-            return downloadpath;
+            return Android.OS.Environment.ExternalStorageDirectory.Path+"/Download/";
         }
     }
 }

@@ -31,9 +31,7 @@ namespace DrasaTia.Droid
 
             // The second argument stores DateTime values as ticks, so every connection must use
             // the same setting to read them back.
-            var conn = new SQLite.SQLiteConnection(path, true);
-
-            return conn;
+            return new SQLite.SQLiteConnection(path, true);
         }
     }
 }

@@ -59,9 +59,9 @@ namespace DrasaTia.Droid.App
 
             FirebasePushNotificationManager.IconResource = Resource.Drawable.top_icon;
             FirebasePushNotificationManager.Initialize(this, true, true, true);
-            CrossFirebasePushNotification.Current.OnNotificationReceived += new FirebasePushNotificationDataEventHandler((_, data) => 
+            CrossFirebasePushNotification.Current.OnNotificationReceived += (_, data) => 
             { 
-            });
+            };
         }
     }
 }

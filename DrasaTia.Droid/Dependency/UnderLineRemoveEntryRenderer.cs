@@ -19,7 +19,7 @@ namespace DrasaTia.Droid.Dependency
                 // underline. Because the renderer is exported for Entry, every Entry in the app
                 // gets this look.
                 GradientDrawable gd = new GradientDrawable();
-                gd.SetColor((int) Android.Graphics.Color.Transparent);
+                gd.SetColor(Android.Graphics.Color.Transparent);
                 Control.SetBackgroundDrawable(gd);
                 Control.SetRawInputType(Android.Text.InputTypes.TextFlagNoSuggestions);
                 Control.SetHintTextColor(ColorStateList.ValueOf(Android.Graphics.Color.Black));
