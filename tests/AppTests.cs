@@ -32,7 +32,7 @@ namespace Tests
 		static int IndexOf(string shown) => Phone.Shown.IndexOf(shown) is int i && i >= 0 ? i : throw new Xunit.Sdk.XunitException("not shown: " + shown);
 
 		[Fact]
-		public void A1_Launch_MakesTheThreeChannelsAndSetsUpPush()
+		public void Launch_MakesTheThreeChannelsAndSetsUpPush()
 		{
 			var manager = (NotificationManager)Android.App.Application.Context.GetSystemService(Context.NotificationService);
 			Assert.Equal(new[] { ("devices_channel", NotificationImportance.Max), ("news_channel", NotificationImportance.Low), ("updates_channel", NotificationImportance.High) },
@@ -42,7 +42,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void A1_BelowApi26_NoChannelIsMadeAndPushIsStillSetUp()
+		public void BelowApi26_NoChannelIsMadeAndPushIsStillSetUp()
 		{
 			Build.VERSION.SdkInt = BuildVersionCodes.M;
 			try
@@ -58,15 +58,15 @@ namespace Tests
 		}
 
 		[Fact]
-		public void A2_Splash_ShowsItsLayoutThenStartsMainActivityWithTheLaunchExtras()
+		public void Splash_ShowsItsLayoutThenStartsMainActivityWithTheLaunchExtras()
 		{
 			Assert.True(IndexOf("SplashScreen shows layout splash_layout") < IndexOf("MainActivity started: notification=door_open"));
-			Assert.Equal("door_open", LaunchedApp.Main.Intent.Extras.GetString("notification"));
+			Assert.Equal("door_open", Phone.Activities.OfType<MainActivity>().First().Intent.Extras.GetString("notification"));
 			Assert.True(Phone.Activities.First(a => a.GetType() == SplashScreen).IsFinishing);
 		}
 
 		[Fact]
-		public void A2_A3_SplashWithoutExtras_ReachesTheRunningMainActivityWithAPlainStart()
+		public void SplashWithoutExtras_ReachesTheRunningMainActivityWithAPlainStart()
 		{
 			var main = LaunchedApp.Main;
 			int before = Phone.Shown.Count;
@@ -77,7 +77,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void A3_MainActivity_SetsUpFormsAndPluginsAsksPermissionsAndLoadsTheApp()
+		public void MainActivity_SetsUpFormsAndPluginsAsksPermissionsAndLoadsTheApp()
 		{
 			Assert.True(IndexOf("MainActivity inflates toolbar, tabs") < IndexOf("Xamarin.Forms initialised, flags: CollectionView_Experimental"));
 			foreach (string plugin in new[] { "Xamarin.Essentials", "Xamarin.Forms Material", "Rg.Plugins.Popup", "FFImageLoading", "Lottie", "FlowListView", "PancakeView" })
@@ -89,7 +89,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void A3_PermissionsAlreadyGranted_AreNotAsked()
+		public void PermissionsAlreadyGranted_AreNotAsked()
 		{
 			LaunchedApp.Main.Finish();
 			Phone.Granted.Add(Android.Manifest.Permission.ReadExternalStorage);
@@ -107,7 +107,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void A4_Back_ClosesTheOpenPopupElseFinishesTheActivity()
+		public void Back_ClosesTheOpenPopupElseFinishesTheActivity()
 		{
 			var main = LaunchedApp.Main;
 			PopupNavigation.Instance.PushAsync(new PopupPage { Title = "menu" });
@@ -124,7 +124,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void A5_Audio_PlaysTheBeep()
+		public void Audio_PlaysTheBeep()
 		{
 			var audio = DependencyService.Get<IAudio>();
 			Assert.True(audio.PlayMp3File("alarm.mp3"));
@@ -135,13 +135,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void A6_DownloadFile_IsTheDownloadFolderOfExternalStorage()
+		public void DownloadFile_IsTheDownloadFolderOfExternalStorage()
 		{
 			Assert.Equal(Phone.ExternalStorage + "/Download/", DependencyService.Get<IDownloadFile>().DownloadFileLocatoin());
 		}
 
 		[Fact]
-		public void A7_SQLite_OpensCalvonexDbInThePersonalFolder()
+		public void SQLite_OpensCalvonexDbInThePersonalFolder()
 		{
 			using (SQLiteConnection writer = DependencyService.Get<ISQLite>().GetConnection())
 			{
@@ -154,7 +154,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void A8_Entry_IsDrawnWithoutUnderline()
+		public void Entry_IsDrawnWithoutUnderline()
 		{
 			var renderer = Platform.CreateRendererWithContext(new Entry(), LaunchedApp.Main);
 			var control = Assert.IsType<UnderLineRemoveEntryRenderer>(renderer).Control;

@@ -37,14 +37,14 @@ namespace Tests
 		}
 
 		[Fact]
-		public void L1_Toast_ShowsTheText()
+		public void Toast_ShowsTheText()
 		{
 			NToast.ShowToast("Saved");
 			Assert.Equal("toast: Saved", Phone.Shown.Last());
 		}
 
 		[Fact]
-		public void L2_Loading_ShowsChangesCancelsAndHides()
+		public void Loading_ShowsChangesCancelsAndHides()
 		{
 			bool cancelled = false;
 			NLoading.ShowLoading("Connecting", () => cancelled = true);
@@ -63,7 +63,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void L3_Progress_ShowsUpdatesAndHides()
+		public void Progress_ShowsUpdatesAndHides()
 		{
 			NProgressView.ShowProgress(2, 10, "Upload");
 			NProgressView.UpdateProgress(7, true);
@@ -75,7 +75,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void L4_DayPicker_TicksDaysAndCallsTheButtonsHandler()
+		public void DayPicker_TicksDaysAndCallsTheButtonsHandler()
 		{
 			int? pressed = null;
 			NShowDayPicker.ShowDayPicker(new[] { false, true, false, false, false, false, true }, (dialog, which) => pressed = which, (dialog, which) => pressed = which);
@@ -93,7 +93,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void L5_TimePicker_OkTakesTheChosenTimeAndCancelKeepsIt()
+		public void TimePicker_OkTakesTheChosenTimeAndCancelKeepsIt()
 		{
 			NShowTimePicker.ShowTimePicker(new TimeSpan(9, 30, 0), true);
 			Assert.StartsWith("time 09:30", Dialog<TimePickerDialog>().ToString());
@@ -108,7 +108,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void L6_Encryption_RoundTripsOnlyWithTheSharedKey()
+		public void Encryption_RoundTripsOnlyWithTheSharedKey()
 		{
 			const string text = "Tür auf: 1234";
 			string aes = NEncrypt.EncryptStringAES(text, "key");
@@ -140,7 +140,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void L7_FileSystem_KeepsTextAndObjectsPlainOrEncrypted()
+		public void FileSystem_KeepsTextAndObjectsPlainOrEncrypted()
 		{
 			string personal = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 			NFileSystem.SaveData("hello", "data.txt");
@@ -171,7 +171,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void L8_Broadcast_SendsAndReceivesOverUdp()
+		public void Broadcast_SendsAndReceivesOverUdp()
 		{
 			using var peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
 			int peerPort = ((IPEndPoint)peer.Client.LocalEndPoint).Port;
@@ -243,7 +243,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public async Task L9_Socket_ExchangesBytesOverTcp()
+		public async Task Socket_ExchangesBytesOverTcp()
 		{
 			var listener = Listen();
 			var peer = Echo(listener);
@@ -281,7 +281,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public async Task L10_Socket_ExchangesBytesOverTls()
+		public async Task Socket_ExchangesBytesOverTls()
 		{
 			using var key = RSA.Create(2048);
 			var request = new CertificateRequest("CN=localhost", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
@@ -329,14 +329,14 @@ namespace Tests
 		}
 
 		[Fact]
-		public void L11_AppInfo_ComesFromTheManifestAndTheSystem()
+		public void AppInfo_ComesFromTheManifestAndTheSystem()
 		{
 			Assert.Equal(("1.0", 1, "com.drasatia.droid", "Calvonex Pro"), (NAppInfo.VersionName, NAppInfo.VersionBuildNum, NAppInfo.PackageIdentifier, NAppInfo.ApplicationName));
 			Assert.Equal(24f, NAppInfo.StatusBarHeight);
 		}
 
 		[Fact]
-		public void L12_Device_TellsApiLevelDisplayAndType()
+		public void Device_TellsApiLevelDisplayAndType()
 		{
 			Assert.Equal((30, 1080, 1920, EDeviceType.Phone), (NDevice.Version, NDevice.DeviceWidth, NDevice.DeviceHeight, NDevice.DeviceType));
 			Phone.WidthPixels = 1600;
@@ -349,7 +349,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void L13_LongClick_CallsTheCallbackUntilRemoved()
+		public void LongClick_CallsTheCallbackUntilRemoved()
 		{
 			var button = new Button { Text = "Door" };
 			var view = Platform.CreateRendererWithContext(button, LaunchedApp.Main).View;
