@@ -175,7 +175,7 @@ namespace Android.Content.Res
 	{
 		ColorStateList(int color) { DefaultColor = color; }
 		public int DefaultColor { get; }
-		public static ColorStateList ValueOf(Android.Graphics.Color color) => new ColorStateList((int)color);
+		public static ColorStateList ValueOf(Android.Graphics.Color color) => new ColorStateList(color);
 	}
 
 	public class DisplayMetrics
@@ -310,7 +310,7 @@ namespace Android.App
 
 		public void CreateNotificationChannel(NotificationChannel channel)
 		{
-			if ((int)Build.VERSION.SdkInt < 26) throw new MissingMethodException("NotificationManager.createNotificationChannel needs API 26");
+			if (Build.VERSION.SdkInt < BuildVersionCodes.O) throw new MissingMethodException("NotificationManager.createNotificationChannel needs API 26");
 			if (channels.Any(c => c.Id == channel.Id)) return;
 			channels.Add(channel);
 			Phone.Show($"notification channel {channel.Id}: {channel.Name}, {channel.Importance}, vibration {(channel.ShouldVibrate() ? "on" : "off")}, \"{channel.Description}\"");
