@@ -267,9 +267,11 @@ namespace Tests
 			peer = Echo(listener);
 			NSocket.ConnectAsync("localhost", port);
 			Assert.True(SpinWait.SpinUntil(() => NSocket.IsSocketConnected, 5000));
+			NSocket.Write(Encoding.ASCII.GetBytes("ping"), 0, 4);
+			Assert.Equal("ping", ReadExactly(NSocket.Read, 4));
 			NSocket.CloseStream();
 			NSocket.CloseSocket();
-			Assert.Equal("", await peer);
+			Assert.Equal("ping", await peer);
 			Assert.False(NSocket.IsTcpClientValid);
 
 			peer = Echo(listener);

@@ -23,11 +23,13 @@ namespace NLibraryForms.Android.Plugins
 			stream = client.GetStream();
 		}
 
+		/// <summary>The client is kept only once its stream is ready, so IsSocketConnected never shows a socket without a stream.</summary>
 		public async void ConnectAsync(string hostNameOrAddress, int port)
 		{
-			client = new TcpClient();
-			await client.ConnectAsync(hostNameOrAddress, port);
-			stream = client.GetStream();
+			var connecting = new TcpClient();
+			await connecting.ConnectAsync(hostNameOrAddress, port);
+			stream = connecting.GetStream();
+			client = connecting;
 		}
 
 		public void Disconnect()
